@@ -25,7 +25,7 @@ namespace IEPelbetor
             xmlDoc.XmlResolver = null;
             try
             {
-                xmlDoc.Load(filePath);
+                xmlDoc.LoadXml(System.IO.File.ReadAllText(filePath));
                 xn = xmlDoc.SelectSingleNode("iecarpp"); //读取根节点
                 newFile = false;
                 Load();
