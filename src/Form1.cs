@@ -48,7 +48,7 @@ namespace IEPelbetor
         {
 
             RegTool registry = new RegTool();
-            ieVersion = new System.Version(registry.GetValue(regIEPath, "Version")).Major;
+            ieVersion = new System.Version(registry.GetValue(regIEPath, "svcVersion") ?? registry.GetValue(regIEPath, "Version") ?? "0.0").Major; // IE10 起 Version 为 9.1x，真实版本在 svcVersion
             if (ieVersion < minIEVersion)
             {
                 ieVerKeyword = "0";

@@ -71,7 +71,7 @@ namespace IEPelbetor
             {
                 RegistryKey registry = hkml.OpenSubKey(path, false);
 
-                return registry.GetValue(key).ToString();
+                return registry?.GetValue(key)?.ToString();
             }
             catch (System.Exception e)
             {

@@ -16,11 +16,14 @@ namespace IEPelbetor.Tests
         static readonly string xmlPath = Environment.GetFolderPath(Environment.SpecialFolder.Personal) + "\\iecarpp.xml";
 
         // The registry as an IE install leaves it (as stubs/internet-explorer.sh writes it), and no settings file.
-        static void InstallIE(string version)
+        static void InstallIE(string version, string svcVersion = null)
         {
             using (RegistryKey ie = Registry.LocalMachine.CreateSubKey(IEPath))
             {
-                ie.SetValue("Version", version);
+                ie.DeleteValue("Version", false);
+                ie.DeleteValue("svcVersion", false);
+                if (version != null) ie.SetValue("Version", version);
+                if (svcVersion != null) ie.SetValue("svcVersion", svcVersion);
                 ie.DeleteSubKeyTree("Main", false);
                 ie.CreateSubKey("Main\\FeatureControl").Close();
             }
@@ -99,13 +102,14 @@ namespace IEPelbetor.Tests
         }
 
         [Theory]
-        [InlineData("7.0.5730.13", 0x1B58)]
-        [InlineData("8.0.6001.18702", 0x22B8)]
-        [InlineData("9.11.9600.0", 0x270F)]
-        [InlineData("11.0.9600.0", 0x2711)]
-        public void FirstStartWritesTheEmulationKeywordOfTheIEVersionAndTheSettingsFile(string version, int keyword)
+        [InlineData("7.0.5730.13", null, 0x1B58)]
+        [InlineData("8.0.6001.18702", null, 0x22B8)]
+        [InlineData("9.11.9600.0", null, 0x270F)]
+        [InlineData("9.11.9600.0", "11.0.9600.0", 0x2711)] // IE 10 and later: the real version is svcVersion
+        [InlineData(null, "11.0.9600.0", 0x2711)]
+        public void FirstStartWritesTheEmulationKeywordOfTheIEVersionAndTheSettingsFile(string version, string svcVersion, int keyword)
         {
-            InstallIE(version);
+            InstallIE(version, svcVersion);
             new iecarpp().Dispose();
             Assert.Equal(keyword, Emulation());
             XmlTool xml = new XmlTool(appName);
