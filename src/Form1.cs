@@ -34,8 +34,8 @@ namespace IEPelbetor
 
             InitializeComponent();
             this.FormBorderStyle = FormBorderStyle.None;
-            this.vipzalvaria.CanGoBackChanged += new EventHandler(vipzalvaria_CanGoBackChanged);
-            this.vipzalvaria.CanGoForwardChanged += new EventHandler(vipzalvaria_CanGoForwardChanged);
+            this.vipBrowser.CanGoBackChanged += new EventHandler(vipBrowser_CanGoBackChanged);
+            this.vipBrowser.CanGoForwardChanged += new EventHandler(vipBrowser_CanGoForwardChanged);
             MaximumSize = new System.Drawing.Size(Screen.PrimaryScreen.WorkingArea.Width, Screen.PrimaryScreen.WorkingArea.Height);
             this.WindowState = FormWindowState.Maximized;
 
@@ -114,37 +114,37 @@ namespace IEPelbetor
 
         }
 
-        private void vipzalvaria_DocumentCompleted(object sender, WebBrowserDocumentCompletedEventArgs e)
+        private void vipBrowser_DocumentCompleted(object sender, WebBrowserDocumentCompletedEventArgs e)
         {
 
         }
 
         private void backB_Click(object sender, EventArgs e)
         {
-            if (this.vipzalvaria.CanGoBack)
+            if (this.vipBrowser.CanGoBack)
             {
-                this.vipzalvaria.GoBack();
+                this.vipBrowser.GoBack();
             }
         }
 
         private void nextB_Click(object sender, EventArgs e)
         {
-            if (this.vipzalvaria.CanGoForward)
+            if (this.vipBrowser.CanGoForward)
             {
-                this.vipzalvaria.GoForward();
+                this.vipBrowser.GoForward();
             }
         }
 
-        private void vipzalvaria_CanGoForwardChanged(object sender, EventArgs e)
+        private void vipBrowser_CanGoForwardChanged(object sender, EventArgs e)
         {
 
-            this.nextB.Enabled = this.vipzalvaria.CanGoForward;
+            this.nextB.Enabled = this.vipBrowser.CanGoForward;
 
         }
 
-        private void vipzalvaria_CanGoBackChanged(object sender, EventArgs e)
+        private void vipBrowser_CanGoBackChanged(object sender, EventArgs e)
         {
-            this.backB.Enabled = this.vipzalvaria.CanGoBack;
+            this.backB.Enabled = this.vipBrowser.CanGoBack;
         }
 
         private void toolStripButton4_Click(object sender, EventArgs e)
@@ -174,17 +174,17 @@ namespace IEPelbetor
 
         private void flushB_Click(object sender, EventArgs e)
         {
-            vipzalvaria.Refresh();
+            vipBrowser.Refresh();
         }
 
         private void homeB_Click(object sender, EventArgs e)
         {
-            this.vipzalvaria.Navigate(vipURL);
+            this.vipBrowser.Navigate(vipURL);
         }
 
         private void regB_Click(object sender, EventArgs e)
         {
-            this.vipzalvaria.Navigate(regURL);
+            this.vipBrowser.Navigate(regURL);
         }
 
         private void aboutB_Click(object sender, EventArgs e)
@@ -222,7 +222,7 @@ namespace IEPelbetor
         #endregion
 
         private System.ComponentModel.IContainer components = null;
-        private System.Windows.Forms.WebBrowser vipzalvaria;
+        private System.Windows.Forms.WebBrowser vipBrowser;
         private System.Windows.Forms.ToolStrip toolStrip1;
         private System.Windows.Forms.ToolStripButton backB;
         private System.Windows.Forms.ToolStripButton nextB;
@@ -251,7 +251,7 @@ namespace IEPelbetor
         private void InitializeComponent()
         {
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(iecarpp));
-            this.vipzalvaria = new System.Windows.Forms.WebBrowser();
+            this.vipBrowser = new System.Windows.Forms.WebBrowser();
             this.toolStrip1 = new System.Windows.Forms.ToolStrip();
             this.toolStripButton1 = new System.Windows.Forms.ToolStripButton();
             this.toolStripLabel1 = new System.Windows.Forms.ToolStripLabel();
@@ -270,17 +270,17 @@ namespace IEPelbetor
             this.toolStrip1.SuspendLayout();
             this.SuspendLayout();
             // 
-            // vipzalvaria
+            // vipBrowser
             // 
-            this.vipzalvaria.Dock = System.Windows.Forms.DockStyle.Fill;
-            this.vipzalvaria.Location = new System.Drawing.Point(0, 25);
-            this.vipzalvaria.MinimumSize = new System.Drawing.Size(20, 20);
-            this.vipzalvaria.Name = "vipzalvaria";
-            this.vipzalvaria.ScriptErrorsSuppressed = true;
-            this.vipzalvaria.Size = new System.Drawing.Size(1016, 709);
-            this.vipzalvaria.TabIndex = 0;
-            this.vipzalvaria.Url = new System.Uri("http://vip.dealer-portal.example", System.UriKind.Absolute);
-            this.vipzalvaria.DocumentCompleted += new System.Windows.Forms.WebBrowserDocumentCompletedEventHandler(this.vipzalvaria_DocumentCompleted);
+            this.vipBrowser.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.vipBrowser.Location = new System.Drawing.Point(0, 25);
+            this.vipBrowser.MinimumSize = new System.Drawing.Size(20, 20);
+            this.vipBrowser.Name = "vipBrowser";
+            this.vipBrowser.ScriptErrorsSuppressed = true;
+            this.vipBrowser.Size = new System.Drawing.Size(1016, 709);
+            this.vipBrowser.TabIndex = 0;
+            this.vipBrowser.Url = new System.Uri("http://vip.dealer-portal.example", System.UriKind.Absolute);
+            this.vipBrowser.DocumentCompleted += new System.Windows.Forms.WebBrowserDocumentCompletedEventHandler(this.vipBrowser_DocumentCompleted);
             // 
             // toolStrip1
             // 
@@ -432,7 +432,7 @@ namespace IEPelbetor
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 12F);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
             this.ClientSize = new System.Drawing.Size(1016, 734);
-            this.Controls.Add(this.vipzalvaria);
+            this.Controls.Add(this.vipBrowser);
             this.Controls.Add(this.toolStrip1);
             this.Icon = ((System.Drawing.Icon)(resources.GetObject("$this.Icon")));
             this.Name = "iecarpp";
