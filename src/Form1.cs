@@ -147,17 +147,17 @@ namespace IEPelbetor
             this.backB.Enabled = this.vipBrowser.CanGoBack;
         }
 
-        private void toolStripButton4_Click(object sender, EventArgs e)
+        private void closeB_Click(object sender, EventArgs e)
         {
             Environment.Exit(0);
         }
 
-        private void toolStripButton2_Click(object sender, EventArgs e)
+        private void minB_Click(object sender, EventArgs e)
         {
             this.WindowState = FormWindowState.Minimized;
         }
 
-        private void toolStripButton3_Click(object sender, EventArgs e)
+        private void maxB_Click(object sender, EventArgs e)
         {
             if (WindowState == FormWindowState.Maximized)
             {
@@ -357,7 +357,7 @@ namespace IEPelbetor
             this.closeB.Name = "closeB";
             this.closeB.Size = new System.Drawing.Size(23, 22);
             this.closeB.Text = "关闭";
-            this.closeB.Click += new System.EventHandler(this.toolStripButton4_Click);
+            this.closeB.Click += new System.EventHandler(this.closeB_Click);
             // 
             // maxB
             // 
@@ -368,7 +368,7 @@ namespace IEPelbetor
             this.maxB.Name = "maxB";
             this.maxB.Size = new System.Drawing.Size(23, 22);
             this.maxB.Text = "最大化";
-            this.maxB.Click += new System.EventHandler(this.toolStripButton3_Click);
+            this.maxB.Click += new System.EventHandler(this.maxB_Click);
             // 
             // minB
             // 
@@ -379,7 +379,7 @@ namespace IEPelbetor
             this.minB.Name = "minB";
             this.minB.Size = new System.Drawing.Size(23, 22);
             this.minB.Text = "最小化";
-            this.minB.Click += new System.EventHandler(this.toolStripButton2_Click);
+            this.minB.Click += new System.EventHandler(this.minB_Click);
             // 
             // flushB
             // 
